@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class BackButtonScript : MonoBehaviour {
+    public void Back()
+    {
+        SceneManager.LoadScene("LevelList");
+    }
+}

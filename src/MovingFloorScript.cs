@@ -1,0 +1,58 @@
+// Importable library that I keep in every script
+using UnityEngine;
+
+// Sets the script to make the platforms move left or right
+public class MovingFloorScript : MonoBehaviour
+{
+    // To keep track of how far the platform has currently moved
+    private Vector3 startPosition;
+    // To check what direction the platform needs to be moving
+    private bool goingLeft;
+    // To keep track of how far the platform can move in one direction
+    private int counter;
+    private int COUNTER = 150;
+
+    // Will find the required components as soon as the game starts at the very beginning
+    void Start()
+    {
+        startPosition = transform.position;
+        goingLeft = false;
+        counter = COUNTER / 3;
+    }
+
+    // Checks each frame what needs to happen (Changes the direction in which the platform is moving)
+    void Update()
+    {
+        // If the counter hasn't reached 0
+        if (counter > 0)
+        {
+            // If the platform is meant to be going left
+            if (goingLeft)
+            {
+                transform.Translate(Vector3.left * Time.deltaTime);
+                counter--;
+            }
+            // If the platform is meant to be going right
+            else
+            {
+                transform.Translate(Vector3.right * Time.deltaTime);
+                counter--;
+            }
+        }
+        // If the counter has reached 0
+        else
+        {
+            // Resets the counter back to the max
+            counter = COUNTER;
+            // Changes what way the platform needs to be going
+            if (goingLeft)
+            {
+                goingLeft = false;
+            }
+            else
+            {
+                goingLeft = true;
+            }
+        }
+    }
+}
