@@ -202,7 +202,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
         Destroy(boughtIcon, 1);
     }
 
-    private void BuyProductID(string productId)
+    public void BuyProductID(string productId)
     {
         if (IsInitialized())
         {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class KeyBlockerScript : MonoBehaviour {
+
+    void DisableMe()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

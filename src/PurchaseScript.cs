@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PurchaseScript : MonoBehaviour {
+
+    public string productId;
+
+    public void BuyProduct()
+    {
+        IAPManager.Instance.BuyProductID(productId);
+    }
+}
