@@ -66,6 +66,7 @@ public static class Host
         {
             output.Add("Missing argument: " + line);
         }
+        Engine.StartPending();
         return Collapse(Engine.TakeLog()).Concat(output).ToList();
     }
 
@@ -76,7 +77,15 @@ public static class Host
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    static GameObject Find(string name) => GameObject.Find(name) ?? throw new HostException("No active object named " + name);
+    /// <summary>The active object of that name; "NAME#2" is the second of that name.</summary>
+    static GameObject Find(string name)
+    {
+        var match = Regex.Match(name, "^(.*)#(\\d+)$");
+        var found = match.Success
+            ? Engine.FindActive(match.Groups[1].Value).Skip(int.Parse(match.Groups[2].Value) - 1).FirstOrDefault()
+            : GameObject.Find(name);
+        return found ?? throw new HostException("No active object named " + name);
+    }
 
     static void Click(GameObject target)
     {
@@ -98,7 +107,7 @@ public static class Host
     /// <summary>One line of an object's state.</summary>
     public static string Show(string name)
     {
-        var g = Engine.FindAny(name) ?? throw new HostException("No object named " + name);
+        var g = (name.Contains('#') ? Find(name) : Engine.FindAny(name)) ?? throw new HostException("No object named " + name);
         var parts = new List<string> { g.name + ":", g.activeInHierarchy ? "active" : "inactive", "pos=" + (Vector2)g.transform.position };
         if (g.transform.eulerAngles.z != 0) parts.Add("rot=" + (g.transform.eulerAngles.z % 360).ToString("F0", CultureInfo.InvariantCulture));
         var rb = g.GetComponent<Rigidbody2D>();
@@ -120,6 +129,11 @@ public static class Host
         var particles = g.GetComponent<ParticleSystem>();
         if (particles != null) parts.Add("played=" + particles.timesPlayed);
         parts.Add("tag=" + g.tag);
+        foreach (var script in g.GetComponents<MonoBehaviour>().Where(m => m.GetType().Assembly == typeof(SpawnerScript).Assembly))
+        {
+            var fields = script.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).Where(f => f.DeclaringType.Assembly == typeof(SpawnerScript).Assembly).Where(f => f.FieldType == typeof(int) || f.FieldType == typeof(bool) || f.FieldType == typeof(string));
+            if (fields.Any()) parts.Add(script.GetType().Name + "(" + string.Join(" ", fields.Select(f => f.Name + "=" + f.GetValue(script))) + ")");
+        }
         return string.Join(" ", parts);
     }
 

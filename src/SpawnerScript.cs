@@ -63,15 +63,18 @@ public class SpawnerScript : MonoBehaviour
         {
             return;
         }
-        // An extra vessel is paid from the stock alone, without ruining your score
+        // An extra vessel is paid from the stock alone, without ruining your score, the tutorial asks for no stock
         if (typeOfVessel == 4)
         {
-            if (PlayerPrefs.GetInt("ExtraVesselToUse", 0) == 0)
+            if (!tutorial)
             {
-                Debug.Log("No extra vessels left");
-                return;
+                if (PlayerPrefs.GetInt("ExtraVesselToUse", 0) == 0)
+                {
+                    Debug.Log("No extra vessels left");
+                    return;
+                }
+                PlayerPrefs.SetInt("ExtraVesselToUse", PlayerPrefs.GetInt("ExtraVesselToUse", 0) - 1);
             }
-            PlayerPrefs.SetInt("ExtraVesselToUse", PlayerPrefs.GetInt("ExtraVesselToUse", 0) - 1);
         }
         else
         {

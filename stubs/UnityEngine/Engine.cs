@@ -23,6 +23,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<PendingDestroy> destroys = new List<PendingDestroy>();
         static readonly List<string> log = new List<string>();
+        static readonly List<Action> later = new List<Action>();
         static readonly Dictionary<FieldInfo, object> staticStart = new Dictionary<FieldInfo, object>();
         static int nextOrder;
         static bool building;
@@ -51,6 +52,7 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
+            later.Clear();
             log.Clear();
             time = 0;
             sceneToLoad = null;
@@ -80,6 +82,9 @@ namespace UnityEngine
 
         /// <summary>Host: the first object of that name in the scene, active or not.</summary>
         public static GameObject FindAny(string name) => objects.FirstOrDefault(g => g.inScene && !g.destroyed && g.name == name);
+
+        /// <summary>Host: every active object of that name in the scene, in creation order.</summary>
+        public static GameObject[] FindActive(string name) => SceneObjects().Where(g => g.name == name).ToArray();
 
         /// <summary>Host: calls the named collision or trigger message on both objects' scripts.</summary>
         public static void Contact(GameObject a, GameObject b, string message)
@@ -121,6 +126,11 @@ namespace UnityEngine
             {
                 invokes.Remove(p);
                 if (!p.owner.destroyed) Call(p.owner, p.method, null);
+            }
+            foreach (var action in later.ToList())
+            {
+                later.Remove(action);
+                Run(action);
             }
             foreach (var c in coroutines.ToList())
             {
@@ -292,6 +302,9 @@ namespace UnityEngine
                 received |= Call(s, name, value);
             if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
+
+        /// <summary>A service's answer, delivered in the next frame as an asynchronous callback would be.</summary>
+        internal static void Later(Action action) => later.Add(action);
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float t) =>
             invokes.Add(new Pending { owner = owner, method = method, due = time + t });

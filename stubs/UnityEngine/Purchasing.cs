@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (a billing service is not rebuilt; it answers unpaid): Initialize hands the
 // listener a controller with the products the builder holds, all available; every purchase is
-// declined (OnPurchaseFailed, PaymentDeclined) and an Apple restore finds nothing. A paid purchase
+// declined (OnPurchaseFailed, PaymentDeclined, in the next frame) and an Apple restore finds nothing. A paid purchase
 // reaches ProcessPurchase only from a test, which makes its own Product and PurchaseEventArgs.
 using System;
 using System.Collections.Generic;
@@ -114,7 +114,7 @@ namespace UnityEngine.Purchasing
             public IStoreListener listener;
             public ProductCollection products { get; set; }
 
-            public void InitiatePurchase(Product product) => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+            public void InitiatePurchase(Product product) => Engine.Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
             public T GetExtension<T>() where T : IStoreExtension => (T)(IStoreExtension)this;
             public void RestoreTransactions(Action<bool> callback) => callback(false);
         }
