@@ -78,7 +78,7 @@ public static class Host
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
     /// <summary>The active object of that name; "NAME#2" is the second of that name.</summary>
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         var match = Regex.Match(name, "^(.*)#(\\d+)$");
         var found = match.Success
