@@ -70,8 +70,6 @@ namespace UnityEngine
     public struct Quaternion
     {
         public Vector3 eulerAngles;
-
-        public static Quaternion identity => new Quaternion();
     }
 
     public struct Color

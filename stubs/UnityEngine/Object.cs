@@ -151,7 +151,7 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public Transform transform => this;
+        public new Transform transform => this;
 
         public Transform parent
         {
@@ -166,7 +166,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Vector3 position
