@@ -38,8 +38,8 @@ public static class Host
             switch (command)
             {
                 case "click": Click(Find(words[1])); Engine.Frame(); break;
-                case "press": Engine.Run(() => Find(words[1]).GetComponent<HoldButton>().onDown.Invoke()); Engine.Frame(); break;
-                case "release": Engine.Run(() => Find(words[1]).GetComponent<HoldButton>().onUp.Invoke()); Engine.Frame(); break;
+                case "press": Engine.Run(Hold(words[1]).onDown.Invoke); Engine.Frame(); break;
+                case "release": Engine.Run(Hold(words[1]).onUp.Invoke); Engine.Frame(); break;
                 case "touch":
                     Engine.Touch(Enum.Parse<TouchPhase>(words[1], true), new Vector2(Number(words[2]), Number(words[3])));
                     Engine.Frame();
@@ -86,6 +86,9 @@ public static class Host
             : GameObject.Find(name);
         return found ?? throw new HostException("No active object named " + name);
     }
+
+    static HoldButton Hold(string name) =>
+        Find(name).GetComponent<HoldButton>() ?? throw new HostException(name + " is not a hold button");
 
     static void Click(GameObject target)
     {

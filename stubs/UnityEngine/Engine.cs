@@ -25,7 +25,6 @@ namespace UnityEngine
         static readonly List<string> log = new List<string>();
         static readonly List<Action> later = new List<Action>();
         static readonly Dictionary<FieldInfo, object> staticStart = new Dictionary<FieldInfo, object>();
-        static int nextOrder;
         static bool building;
         static string sceneToLoad;
         internal static float time;
@@ -141,9 +140,12 @@ namespace UnityEngine
             foreach (var d in destroys.Where(d => d.due <= time + 1e-4f).ToList())
             {
                 destroys.Remove(d);
-                if (d.target is GameObject g) foreach (var o in Tree(g)) { MarkDestroyed(o); objects.Remove(o); }
+                if (d.target is GameObject g)
+                {
+                    foreach (var o in Tree(g)) { MarkDestroyed(o); objects.Remove(o); }
+                    g.transform.parent?.children.Remove(g.transform);
+                }
                 else if (d.target is Component c && !c.destroyed) { c.destroyed = true; c.gameObject.components.Remove(c); }
-                if (d.target is GameObject root) root.transform.parent?.children.Remove(root.transform);
             }
             touches = new Touch[0];
             time += Time.deltaTime;
@@ -169,7 +171,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject g)
         {
-            g.order = nextOrder++;
             g.inScene = true;
             objects.Add(g);
         }
@@ -181,11 +182,7 @@ namespace UnityEngine
 
         internal static void Activated(GameObject g)
         {
-            if (building || !g.inScene || !g.activeInHierarchy) return;
-            foreach (var o in Tree(g).ToList())
-                if (o.activeInHierarchy)
-                    foreach (var m in o.components.OfType<MonoBehaviour>().ToList())
-                        if (!m.awoken) Awake(m);
+            if (!building && g.inScene) AwakeAll(Tree(g));
         }
 
         static void Awake(MonoBehaviour m)
@@ -194,9 +191,10 @@ namespace UnityEngine
             Call(m, "Awake", null);
         }
 
-        static void AwakeScene()
+        /// <summary>Awake for each script not yet awoken on these objects, in order, while its object is active.</summary>
+        static void AwakeAll(IEnumerable<GameObject> gameObjects)
         {
-            foreach (var g in objects.ToList())
+            foreach (var g in gameObjects.ToList())
                 if (g.inScene && !g.destroyed && g.activeInHierarchy)
                     foreach (var m in g.components.OfType<MonoBehaviour>().ToList())
                         if (!m.awoken) Awake(m);
@@ -217,7 +215,7 @@ namespace UnityEngine
         internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
         {
             var source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            var map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copies = new List<GameObject>();
             var root = CopyTree(source, map, copies);
             foreach (var pair in map.ToList())
@@ -227,10 +225,7 @@ namespace UnityEngine
             root.transform.position = position ?? source.transform.localPosition;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             foreach (var g in copies) Register(g);
-            if (!building)
-                foreach (var g in copies)
-                    if (g.activeInHierarchy)
-                        foreach (var m in g.components.OfType<MonoBehaviour>().ToList()) Awake(m);
+            if (!building) AwakeAll(copies);
             return original is GameObject ? (T)(Object)root : (T)map[original];
         }
 
@@ -295,7 +290,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void SendMessage(GameObject g, string name, object value, bool hasValue)
+        internal static void SendMessage(GameObject g, string name, object value)
         {
             bool received = false;
             foreach (var s in g.components.OfType<MonoBehaviour>().ToList())
@@ -355,23 +350,19 @@ namespace UnityEngine
             building = true;
             try { SceneManager.RaiseLoaded(name); }
             finally { building = false; }
-            AwakeScene();
+            AwakeAll(objects);
         }
 
         static GameObject Root(GameObject g) => g.transform.parent is null ? g : Root(g.transform.parent.gameObject);
 
         internal static void Write(string line) => log.Add(line);
 
-        static void LogException(Exception e) => Debug.LogError(e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("STACK") != null ? e.StackTrace : ""));
+        static void LogException(Exception e) => Debug.LogError(e.GetType().Name + ": " + e.Message);
 
         static Vector2 ContactPoint(GameObject self, GameObject other)
         {
-            Vector2 p = self.transform.position;
             var box = other.GetComponent<BoxCollider2D>();
-            if (box == null) return other.transform.position;
-            Vector2 c = other.transform.TransformPoint(box.offset);
-            float hx = box.size.x * other.transform.localScale.x / 2, hy = box.size.y * other.transform.localScale.y / 2;
-            return new Vector2(Math.Clamp(p.x, c.x - hx, c.x + hx), Math.Clamp(p.y, c.y - hy, c.y + hy));
+            return box == null ? (Vector2)other.transform.position : box.ClosestPoint(self.transform.position);
         }
     }
 }

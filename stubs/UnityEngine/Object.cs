@@ -43,7 +43,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool inScene;
         internal bool keep;
-        internal int order;
         public int layer;
         public string tag = "Untagged";
 
@@ -88,8 +87,8 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false);
-        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true);
+        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null);
+        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value);
 
         public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.name == name);
         public static GameObject FindWithTag(string tag) => Engine.SceneObjects().FirstOrDefault(g => g.tag == tag);

@@ -25,11 +25,12 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
-        internal bool Holds(Vector2 point)
+        /// <summary>The point of this box nearest to p (p itself when the box holds it).</summary>
+        internal Vector2 ClosestPoint(Vector2 p)
         {
             Vector2 c = transform.TransformPoint(offset);
             float hx = size.x * transform.localScale.x / 2, hy = size.y * transform.localScale.y / 2;
-            return point.x >= c.x - hx && point.x <= c.x + hx && point.y >= c.y - hy && point.y <= c.y + hy;
+            return new Vector2(System.Math.Clamp(p.x, c.x - hx, c.x + hx), System.Math.Clamp(p.y, c.y - hy, c.y + hy));
         }
     }
 
@@ -61,7 +62,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D
         {
             collider = Engine.SceneObjects().SelectMany(g => g.components.OfType<BoxCollider2D>())
-                .FirstOrDefault(b => b.enabled && b.Holds(origin))
+                .FirstOrDefault(b => b.enabled && b.ClosestPoint(origin) == origin)
         };
     }
 
