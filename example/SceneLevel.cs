@@ -47,7 +47,7 @@ public static partial class Scenes
         beaten.noVessel = Art("NoVessel");
 
         var win = UI("WinScreen", canvas);
-        UI("PortalScene", win);
+        var portalScene = UI("PortalScene", win);
         Label("NumberOfSpsLeft", UI("Sps Left", win));
         Label("TotalSps", win);
         var score = UI("ScoreLevel", win);
@@ -55,7 +55,7 @@ public static partial class Scenes
         Label("RewardEnding", win);
         Label("0", win);
         UI("BarImage", win, typeof(Image));
-        var portalEnd = Tagged("PortalEnd", UI("PortalEnd", win, typeof(SpawnLevelBeatScript), typeof(BoxCollider2D)));
+        var portalEnd = Tagged("PortalEnd", UI("PortalEnd", portalScene, typeof(SpawnLevelBeatScript), typeof(BoxCollider2D)));
         UI("PortalEnd Particles", portalEnd, typeof(ParticleSystem));
         var saved = Engine.Prefab(Obj("SavedVessel", null, typeof(Rigidbody2D), typeof(VesselEndMovementScript)));
         portalEnd.GetComponent<SpawnLevelBeatScript>().Vessel = saved;

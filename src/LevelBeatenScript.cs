@@ -225,7 +225,7 @@ public class LevelBeatenScript : MonoBehaviour
         portalScene.SetActive(false);
         float increase = 1f / nextRewardGoal;
        
-        for (int i = 0; endOfScenePlatforms > i;i++){
+        for (int i = counter - 1; endOfScenePlatforms > i;i++){
             sacrificialLeft.text = (i+1).ToString();
             if (currentNumberReward < nextRewardGoal)
             {

@@ -198,14 +198,20 @@ public class WinJobTests
         Assert.Equal(0.9f, PlayerPrefs.GetFloat("Level3Ratio"));
         Assert.Contains("sprite=FullVessel", Play.Show("SP3"));
         Assert.Contains(": active", Play.Show("Okay"));
-        // The two vessels counted before the skip are counted again by it: 11 fill the bar of 10.
-        Assert.Contains(": active", Play.Show("ChestPanel"));
-        Assert.Equal(25, PlayerPrefs.GetInt("NextChestReward"));
+        // The skip credits only the seven not yet counted: nine saved credit nine, short of the bar of 10.
+        Assert.Contains("fill=0.9", Play.Show("BarImage"));
+        Assert.Contains("inactive", Play.Show("ChestPanel"));
+        Assert.Equal(9, PlayerPrefs.GetInt("PlayerChestReward"));
+        // The walk-in stops with the skip: no more arrivals count.
+        Play.Run("wait 3");
+        Assert.Null(GameObject.Find("SavedVessel(Clone)"));
+        Assert.Equal(0.9f, PlayerPrefs.GetFloat("Level3Ratio"));
 
         // Beating a lower level keeps the higher LevelBeat; the list then unlocks the next and rates the beaten one.
+        // The bar keeps its nine: the first of ten saved fills it and opens the chest.
         Play.Run("load Level2", "hit Player Win", "touch Began 10 10");
-        Assert.Contains("inactive", Play.Show("ChestPanel"));
-        Assert.Equal(10, PlayerPrefs.GetInt("PlayerChestReward"));
+        Assert.Contains(": active", Play.Show("ChestPanel"));
+        Assert.Equal(25, PlayerPrefs.GetInt("NextChestReward"));
         Assert.Equal(3, PlayerPrefs.GetInt("LevelBeat"));
         Play.Run("click Okay");
         Assert.Contains("interactable=True", Play.Show("4"));
