@@ -111,6 +111,11 @@ public class ChestButtonAdScript : MonoBehaviour
                 ShowOptions options = new ShowOptions { resultCallback = HandleShowResult };
                 Advertisement.Show("advertisingShop", options);
             }
+            else
+            {
+                EnableTierButtons();
+                openButton.interactable = true;
+            }
         }
     }
 
@@ -133,9 +138,13 @@ public class ChestButtonAdScript : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 Debug.Log("Skipping Ad");
+                EnableTierButtons();
+                openButton.interactable = true;
                 break;
             case ShowResult.Failed:
                 Debug.Log("No Ad");
+                EnableTierButtons();
+                openButton.interactable = true;
                 break;
         }
     }

@@ -234,7 +234,7 @@ public class LevelBeatenScript : MonoBehaviour
             } else
             {
                 nextRewardGoal += NEXTREWARDADD;
-
+                increase = 1f / nextRewardGoal;
                 currentNumberReward = 0;
 
                 goalBar.fillAmount = currentNumberReward;
@@ -396,6 +396,7 @@ public class LevelBeatenScript : MonoBehaviour
     {
         chestPanel.SetActive(true);
         okayButton.SetActive(true);
+        goalForReward.text = nextRewardGoal.ToString();
         PlayerPrefs.SetInt("PlayerChestReward", currentNumberReward);
         
     } 

@@ -189,7 +189,7 @@ public class MovementTutorialScript : MonoBehaviour {
 			rb.velocity = Vector2.zero;
 			rb.isKinematic = true;
 
-			ParticlePlacement(hit.transform.position);
+			ParticlePlacement(transform.InverseTransformPoint(hit.contacts[0].point));
 
 
 			if(hit.gameObject.transform.parent.name == "CheckPoint")

@@ -79,7 +79,7 @@ public class MovingPlatformScript : MonoBehaviour
     void OnCollisionStay2D(Collision2D hit)
     {
         // If the player is touching the platform
-        if (hit.gameObject.name == "Player" ||  hit.gameObject.tag == "Sacrificial" || hit.gameObject.name == "PlayerTutorial") {
+        if (start && (hit.gameObject.name == "Player" ||  hit.gameObject.tag == "Sacrificial" || hit.gameObject.name == "PlayerTutorial")) {
 
             if (goingLeft)
             {

@@ -114,7 +114,7 @@ public class RandomizeAdChestScript : MonoBehaviour
     void Tier1Reward()
     {
         //This storm the number form te random range funcion into a float varibale becasue the percentage systems are using a percentage method and we need to return the result popstadn from zero to 99.
-        float value = Random.Range(0, 99);
+        float value = Random.Range(0, 100);
         //The random function now uses percentages
         if (value <= 14)
         {
@@ -207,7 +207,7 @@ public class RandomizeAdChestScript : MonoBehaviour
     void Tier2Reward()
     {
         //This storm the number form te random range funcion into a float varibale becasue the percentage systems are using a percentage method and we need to return the result popstadn from zero to 99.
-        float value = Random.Range(0, 99);
+        float value = Random.Range(0, 100);
         //The random function now uses percentages
         if (value <= 11)
         {

@@ -92,7 +92,7 @@ public class RandomizeChestScript : MonoBehaviour
     void StartChestRandomization()
     {
         //This storm the number form te random range funcion into a float varibale becasue the percentage systems are using a percentage method and we need to return the result popstadn from zero to 99.
-        float value = Random.Range(0,99);
+        float value = Random.Range(0,100);
         //The random function now uses percentages
         if (value <= 19)
         {

@@ -130,7 +130,7 @@ public class RandomizeChestTutorialScript : MonoBehaviour {
 
 	public void ChestWasClicked()
 	{
-		if(counter > 0)
+		if(counter > 1)
 		{
 			counter = 0;
 		}else

@@ -20,7 +20,7 @@ public class SpawnLevelBeatScript : MonoBehaviour
 
         particleObject = transform.GetChild(0).GetComponent<ParticleSystem>();
 
-        portalPosition = new Vector3(transform.position.y - 50, transform.position.x, transform.position.z);
+        portalPosition = new Vector3(transform.position.x, transform.position.y - 50, transform.position.z);
 	}
 	
 	// Update is called once per frame

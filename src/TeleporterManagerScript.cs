@@ -43,19 +43,19 @@ public class TeleporterManagerScript : MonoBehaviour
         teleporter2 = GameObject.Find("Teleporter 2");
         if(negativeDirection1 == true)
         {
-            teleporterPosition = teleporter.transform.position + (-teleporter.transform.forward * 2f);
+            teleporterPosition = teleporter.transform.position + (-teleporter.transform.right * 2f);
         }      else
         {
-            teleporterPosition = teleporter.transform.position + (teleporter.transform.forward * 2f);
+            teleporterPosition = teleporter.transform.position + (teleporter.transform.right * 2f);
         }
 
         if (negativeDirection2 == true)
         {
-            teleporter2Position = teleporter2.transform.position + (-teleporter2.transform.forward * 2f);
+            teleporter2Position = teleporter2.transform.position + (-teleporter2.transform.right * 2f);
         }
         else
         {
-            teleporter2Position = teleporter2.transform.position + (teleporter2.transform.forward * 2f);
+            teleporter2Position = teleporter2.transform.position + (teleporter2.transform.right * 2f);
         }
         teleporterParticle = teleporter.transform.GetChild(0).gameObject;
         teleporter2Particle = teleporter2.transform.GetChild(0).gameObject;

@@ -24,11 +24,12 @@ using UnityEngine;
 public class VesselMovementScript : MonoBehaviour
 {
     /// <summary>
-    /// Set true only on landing on a "Platform"-tagged object and cleared by MoveUp, so one landing
-    /// allows one jump; landing on "PlatformT" never sets it, so a trampoline bounce cannot be
-    /// followed by a jump.
+    /// Set true only on landing on a "Platform"-tagged object and cleared by MoveUp or by leaving the
+    /// last such object touched, so one landing allows one jump; landing on "PlatformT" never sets it,
+    /// so a trampoline bounce cannot be followed by a jump.
     /// </summary>
     private bool grounded;                                                      // grounded is true if the player is on top of grounded objects, like platforms
+    private int platformsTouched;                                               // how many "Platform"-tagged objects the vessel touches
     
     // public properties
     public AudioSource playerSounds;                                            // AudioSource
@@ -270,6 +271,7 @@ public class VesselMovementScript : MonoBehaviour
                 playerSounds.Play();
             }
 
+            platformsTouched++;
             grounded = true;
         }
 
@@ -334,6 +336,11 @@ public class VesselMovementScript : MonoBehaviour
      */
     private void OnCollisionExit2D(Collision2D hit)
     {
+        // walking off the last platform it stood on leaves the vessel falling, not grounded
+        if (hit.gameObject.tag == "Platform" && --platformsTouched == 0)
+        {
+            grounded = false;
+        }
         if (hit.gameObject.tag == "PlatformT")
         {
             // Leaving a trampoline plays Jump and, if the source is idle, the Jump clip.

@@ -12,6 +12,7 @@ using UnityEngine;
 public class VesselTutorialScript : MonoBehaviour
 {
     bool grounded;
+    int platformsTouched;
     Rigidbody2D rb;
     SpriteRenderer sr;
     BoxCollider2D bCollider;
@@ -195,6 +196,7 @@ public class VesselTutorialScript : MonoBehaviour
                 playerSounds.clip = Land;
                 playerSounds.Play();
             }
+            platformsTouched++;
             grounded = true;
         }
         else if( hit.gameObject.tag == "PlatformT")
@@ -254,6 +256,11 @@ public class VesselTutorialScript : MonoBehaviour
     /// </summary>
     void OnCollisionExit2D(Collision2D hit)
     {
+        // Walking off the last platform it stood on leaves the vessel falling, not grounded.
+        if( hit.gameObject.tag == "Platform" && --platformsTouched == 0)
+        {
+            grounded = false;
+        }
         if( hit.gameObject.tag == "PlatformT")
         {
             animator.Play("Jump");

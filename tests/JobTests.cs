@@ -115,7 +115,10 @@ public class LevelJobTests
     {
         Play.Start();
         Stock(1);
-        Play.Run("load Level1", "click Spawn", "hit Vessel(Clone) Ground", "press Jump");
+        // A vessel that walks off the ground cannot jump in the air; the press waits for the landing.
+        Play.Run("load Level1", "click Spawn", "hit Vessel(Clone) Ground", "leave Vessel(Clone) Ground", "press Jump");
+        Assert.Contains("vel=(0.00, 0.00)", Play.Show("Vessel(Clone)"));
+        Play.Run("hit Vessel(Clone) Ground");
         Assert.Contains("vel=(0.00, 8.40)", Play.Show("Vessel(Clone)"));
         Play.Run("release Jump", "press Right", "wait 0.1", "release Right");
         Assert.Contains("vel=(4.00, 8.40)", Play.Show("Vessel(Clone)"));
@@ -169,7 +172,7 @@ public class LevelJobTests
         Assert.Empty(Engine.FindActive("KeyBlocker 2"));
 
         Play.Run("hit Player Teleporter");
-        Assert.Equal(18, Play.X("Player"));
+        Assert.Equal(20, Play.X("Player"));
         Assert.Single(Engine.FindActive("Teleporter 2 Particles"));
 
         Play.Run("hit Player \"CheckPoint Flag\"");
@@ -189,7 +192,9 @@ public class WinJobTests
         Assert.Equal(3, PlayerPrefs.GetInt("LevelBeat"));
         Assert.Equal(9, PlayerPrefs.GetInt("Level3SP"));
 
-        Play.Run("wait 1", "hit SavedVessel(Clone) PortalEnd", "hit SavedVessel(Clone) PortalEnd");
+        Play.Run("wait 1");
+        Assert.Contains("pos=(0.00, -50.00)", Play.Show("SavedVessel(Clone)"));
+        Play.Run("hit SavedVessel(Clone) PortalEnd", "hit SavedVessel(Clone) PortalEnd");
         Assert.Contains("text=\"3\"", Play.Show("NumberOfSpsLeft"));
         Assert.Contains("fill=0.2", Play.Show("BarImage"));
 
@@ -226,7 +231,10 @@ public class WinJobTests
         PlayerPrefs.SetInt("PlayerChestReward", 9);
         Play.Run("load Level1", "hit Player Win", "touch Began 10 10", "click Chest");
         Assert.Contains("state=ChestOpen", Play.Show("Chest"));
+        // Its first draw is 99 of 0 to 99: the top reward can be won.
+        Random.InitState(12);
         Play.Run("wait 1.6", "click Reward", "wait 0.1");
+        Assert.Contains("text=\"3 Of Each Platform\"", Play.Show("RewardText"));
 
         Assert.DoesNotContain("text=\"\"", Play.Show("RewardText"));
         Assert.Contains(": active", Play.Show("Stars"));

@@ -15,7 +15,10 @@ public class TutorialTests
         Play.Start();
         Play.Run("load Tutorial", "enter PlayerTutorial PlayerMoved", "enter PlayerTutorial PlayerJumped");
         Assert.Contains("state=Portal", Play.Show("Highlighter"));
-        Play.Run("click Spawn", "enter TutorialVessel(Clone) VesselMoved", "enter TutorialVessel(Clone) VesselJumped", "click Sacrifice");
+        // A vessel that walks off the ground cannot jump in the air.
+        Play.Run("click Spawn", "hit TutorialVessel(Clone) Ground", "enter TutorialVessel(Clone) VesselMoved", "leave TutorialVessel(Clone) Ground", "press Jump");
+        Assert.Contains("vel=(0.00, 0.00)", Play.Show("TutorialVessel(Clone)"));
+        Play.Run("release Jump", "enter TutorialVessel(Clone) VesselJumped", "click Sacrifice");
         Assert.Equal(6, Step());
         Play.Run("click Extra", "click Spawn", "click Sacrifice", "hit PlayerTutorial Flag");
         Assert.Equal(10, Step());
@@ -38,6 +41,10 @@ public class TutorialTests
             Assert.Equal(3, PlayerPrefs.GetInt(key));
         Play.Run("click Reward", "click Okay");
         Assert.Equal("LevelList", SceneManager.GetActiveScene().name);
+
+        // A chest left to stop on its own closes at the first click.
+        Play.Run("load Tutorial", "hit PlayerTutorial \"Flag (3)\"", "hit EndVessel PortalEnd", "click Chest", "wait 6", "click Reward");
+        Assert.Contains("inactive", Play.Show("ChestPanel"));
     }
 
     [Fact]

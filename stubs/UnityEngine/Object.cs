@@ -188,12 +188,12 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 forward
+        public Vector3 right
         {
             get
             {
-                double y = eulerAngles.y * Math.PI / 180;
-                return new Vector3((float)Math.Sin(y), 0, (float)Math.Cos(y));
+                double z = eulerAngles.z * Math.PI / 180;
+                return new Vector3((float)Math.Cos(z), (float)Math.Sin(z), 0);
             }
         }
 
