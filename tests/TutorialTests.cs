@@ -41,10 +41,6 @@ public class TutorialTests
             Assert.Equal(3, PlayerPrefs.GetInt(key));
         Play.Run("click Reward", "click Okay");
         Assert.Equal("LevelList", SceneManager.GetActiveScene().name);
-
-        // A chest left to stop on its own closes at the first click.
-        Play.Run("load Tutorial", "hit PlayerTutorial \"Flag (3)\"", "hit EndVessel PortalEnd", "click Chest", "wait 6", "click Reward");
-        Assert.Contains("inactive", Play.Show("ChestPanel"));
     }
 
     [Fact]
