@@ -52,7 +52,7 @@ public class ChangingUIText : MonoBehaviour
                 {
                     int sacrificedPlatforms = PlayerPrefs.GetInt("Level" + intLevel + "SP", 0);
                     int totalPlatforms = PlayerPrefs.GetInt("Level" + intLevel + "TotalSPs", 0);
-                    ratio = ((float)sacrificedPlatforms*1.0f) / ((float)totalPlatforms * 1.0f); 
+                    ratio = (float)sacrificedPlatforms / totalPlatforms;
                 }
                 Debug.Log("Level" + intLevel + "Ratio RECEIVED: " + ratio);
                 // Thresholds fill icons in half steps; for example 7 of 10 platforms is 0.7,

@@ -188,7 +188,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 
     void BoughtSuccessfully()
     {
-        boughtIcon = (GameObject)Instantiate(paid);
+        boughtIcon = Instantiate(paid);
         myAudio.clip = purchase;
         myAudio.Play();
         Destroy(boughtIcon, 1);
@@ -196,7 +196,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 
     void BoughtUnsuccessfully()
     {
-        boughtIcon = (GameObject)Instantiate(failed);
+        boughtIcon = Instantiate(failed);
         myAudio.clip = fail;
         myAudio.Play();
         Destroy(boughtIcon, 1);

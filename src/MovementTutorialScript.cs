@@ -247,22 +247,22 @@ public class MovementTutorialScript : MonoBehaviour {
 		
 			if(position.y <= -0.7f){
 				Vector2 newPosition = new Vector2(transform.position.x + position.x,transform.position.y - 0.6f);
-				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation) as GameObject;
+				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation);
 				Destroy(particleCreated, 3f);
 			}else if(position.y >= 0.7f)
 			{
 				Vector2 newPosition = new Vector2(transform.position.x + position.x,transform.position.y + 0.6f);
-				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation) as GameObject;
+				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation);
 				Destroy(particleCreated, 3f);
 			}else if(position.x <= -0.3f)
 			{
 				Vector2 newPosition = new Vector2(transform.position.x - 0.3f, transform.position.y + position.y);
-				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation) as GameObject;
+				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation);
 				Destroy(particleCreated, 3f);
 			}else
 			{
 				Vector2 newPosition = new Vector2(transform.position.x + 0.3f, transform.position.y + position.y);
-				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation) as GameObject;
+				particleCreated = Instantiate(particleEffect, newPosition, transform.rotation);
 				Destroy(particleCreated, 3f);
 			}
 

@@ -34,7 +34,7 @@ public class OkayButtonScript : MonoBehaviour
     	Text tempLevel = GameObject.Find("WhatLevel").GetComponent<Text>();
     	// Spaces are stripped so on-screen text such as "Level 12" matches a scene named
     	// "Level12".
-    	string whatToSearch = tempLevel.text.ToString().Replace(" ", string.Empty);
+    	string whatToSearch = tempLevel.text.Replace(" ", string.Empty);
     	Debug.Log(whatToSearch);
     	SceneManager.LoadScene(whatToSearch);
     }

@@ -484,7 +484,7 @@ public class RandomizeAdChestScript : MonoBehaviour
                 myImage.sprite = (Sprite)spritesLoaded[imageCounter];
                 counter--;
             }
-            Invoke("ChestLoop", 1.0f/(float)counter);
+            Invoke("ChestLoop", 1.0f/counter);
         }
         
         else

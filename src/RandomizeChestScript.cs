@@ -237,7 +237,7 @@ public class RandomizeChestScript : MonoBehaviour
                 myImage.sprite = (Sprite)spritesLoaded[imageCounter];
                 counter--;
             }
-            Invoke("ChestLoop", 1.0f/(float)counter);
+            Invoke("ChestLoop", 1.0f/counter);
         }
         else
         {

@@ -450,7 +450,7 @@ public class VesselMovementScript : MonoBehaviour
 
         // The spawn position passed here is replaced two lines down by anchoredPosition.
         buttonClone = Instantiate(buttonMoving, vec, transform.rotation, mainCanvas.transform);
-        RectTransform buttonPosition = (RectTransform)buttonClone.GetComponent<RectTransform>();
+        RectTransform buttonPosition = buttonClone.GetComponent<RectTransform>();
         buttonPosition.anchoredPosition = WorldObject_ScreenPosition;
         // Gives the button a reference to this vessel.
         buttonClone.GetComponent<MessageSenderMovingScript>().owner = gameObject;
