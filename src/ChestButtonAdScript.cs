@@ -103,7 +103,7 @@ public class ChestButtonAdScript : MonoBehaviour
 
     public void ShowRewardedAd()
     {
-        DisbaleUsefulButtons();
+        DisableUsefulButtons();
         if (counter <= 3)
         {
             if (Advertisement.IsReady("advertisingShop"))
@@ -149,7 +149,7 @@ public class ChestButtonAdScript : MonoBehaviour
         }
     }
 
-    void DisbaleUsefulButtons()
+    void DisableUsefulButtons()
     {
         openButton.interactable = false;
         tier1.interactable = false;

@@ -84,17 +84,17 @@ public class RandomizeChestTutorialScript : MonoBehaviour {
 		winner = combox3;
 		tempText = "3 Of Each Platform";
 
-		int temper = PlayerPrefs.GetInt("MovingPlatformToUse", 0);
-		PlayerPrefs.SetInt("MovingPlatformToUse", (temper + 3 ));
+		int tempvalue = PlayerPrefs.GetInt("MovingPlatformToUse", 0);
+		PlayerPrefs.SetInt("MovingPlatformToUse", (tempvalue + 3 ));
 
-		temper = PlayerPrefs.GetInt("SplitPlatformToUse", 0);
-		PlayerPrefs.SetInt("SplitPlatformToUse", (temper + 3 ));
+		tempvalue = PlayerPrefs.GetInt("SplitPlatformToUse", 0);
+		PlayerPrefs.SetInt("SplitPlatformToUse", (tempvalue + 3 ));
 
-		temper = PlayerPrefs.GetInt("TrampolinePlatformToUse", 0);
-		PlayerPrefs.SetInt("TrampolinePlatformToUse", (temper + 3 ));
+		tempvalue = PlayerPrefs.GetInt("TrampolinePlatformToUse", 0);
+		PlayerPrefs.SetInt("TrampolinePlatformToUse", (tempvalue + 3 ));
 
-		temper = PlayerPrefs.GetInt("ExtraVesselToUse", 0);
-		PlayerPrefs.SetInt("ExtraVesselToUse", (temper + 3 ));
+		tempvalue = PlayerPrefs.GetInt("ExtraVesselToUse", 0);
+		PlayerPrefs.SetInt("ExtraVesselToUse", (tempvalue + 3 ));
 
 		ChestLoop();
 

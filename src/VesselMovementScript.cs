@@ -206,8 +206,8 @@ public class VesselMovementScript : MonoBehaviour
             if (grounded == true)
             {
                 // the only velocity we want to keep is the y velocity, or falling speed
-                Vector3 dumbVelocity = rb.velocity;
-                rb.velocity = new Vector3(0, dumbVelocity.y, dumbVelocity.z);
+                Vector3 velocity = rb.velocity;
+                rb.velocity = new Vector3(0, velocity.y, velocity.z);
             }
         }
 
@@ -551,15 +551,15 @@ public class VesselMovementScript : MonoBehaviour
     * That changes the size and offsetX of the colliders, trasform scale.
     * The main point they need to stay inside the max_length.
     */
-    private void SizeAndOffsetCollider(BoxCollider2D pen, BoxCollider2D pen2)
+    private void SizeAndOffsetCollider(BoxCollider2D leftHalf, BoxCollider2D rightHalf)
     {
         // Each box is 0.9 wide at offset ±1.3, covering local x from 0.85 to 1.75 on each side and
         // leaving -0.85 to 0.85 without a collider; at x scale 1.2 that is 1.02 to 2.1 world units
         // from the centre.
-        pen.size = new Vector2(0.9f, 0.67f);                   // make it thiner
-        pen.offset = new Vector2(-1.3f, 0f);                   // move it one side
-        pen2.size = new Vector2(0.9f, 0.67f);                  // make it thiner
-        pen2.offset = new Vector2(1.3f, 0f);                   // move the other one the other side
+        leftHalf.size = new Vector2(0.9f, 0.67f);              // make it thiner
+        leftHalf.offset = new Vector2(-1.3f, 0f);              // move it one side
+        rightHalf.size = new Vector2(0.9f, 0.67f);             // make it thiner
+        rightHalf.offset = new Vector2(1.3f, 0f);              // move the other one the other side
         // Adds to the 0.8 set in SacrificeSliced, giving 1.2 in x while y stays 0.8; it must run
         // after that assignment or the stretch would be overwritten.
         gameObject.transform.localScale += new Vector3(0.4f, 0f, 0f);   // stretch it a bit
@@ -575,10 +575,10 @@ public class VesselMovementScript : MonoBehaviour
         {
             animator.Play("Jump");
             // we alredy have forces applied, need to zero them out to not make new bugs
-            Vector3 dumbVelocity = rb.velocity;
+            Vector3 velocity = rb.velocity;
             // Vertical speed is zeroed before the push so the height of the jump does not depend
             // on how fast the character was falling.
-            rb.velocity = new Vector3(dumbVelocity.x, 0, dumbVelocity.z);
+            rb.velocity = new Vector3(velocity.x, 0, velocity.z);
 
             rb.AddForce(transform.up * 420f);
             

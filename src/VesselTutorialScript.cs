@@ -142,8 +142,8 @@ public class VesselTutorialScript : MonoBehaviour
         // dead instead of sliding.
         if( !playerScript.buttonDownLeft && !playerScript.buttonDownRight && grounded)
         {
-            Vector3 velocityZero = rb.velocity;
-            rb.velocity = new Vector3(0, velocityZero.y, velocityZero.z);
+            Vector3 velocity = rb.velocity;
+            rb.velocity = new Vector3(0, velocity.y, velocity.z);
         }
 
         // MoveUp clears vesselJumped only when grounded, so a press made in the air stays pending
@@ -429,12 +429,12 @@ public class VesselTutorialScript : MonoBehaviour
     /// from centre and leaving a gap from -0.85 to 0.85. Widening scale x by 0.4 stretches those
     /// offsets too, so going from scale 1 to 1.4 puts the halves about 1.82 units from centre.
     /// </summary>
-    void SizeAndOffsetCollider(BoxCollider2D pen, BoxCollider2D pen2)
+    void SizeAndOffsetCollider(BoxCollider2D leftHalf, BoxCollider2D rightHalf)
     {
-        pen.size = new Vector2(0.9f, 0.67f);
-        pen.offset = new Vector2(-1.3f, 0);
-        pen2.size = new Vector2(0.9f, 0.67f);
-        pen2.offset = new Vector2(1.3f, 0);
+        leftHalf.size = new Vector2(0.9f, 0.67f);
+        leftHalf.offset = new Vector2(-1.3f, 0);
+        rightHalf.size = new Vector2(0.9f, 0.67f);
+        rightHalf.offset = new Vector2(1.3f, 0);
         this.gameObject.transform.localScale = this.gameObject.transform.localScale + new Vector3(0.4f, 0, 0);
     }
 
@@ -444,10 +444,10 @@ public class VesselTutorialScript : MonoBehaviour
         if (grounded)
         {
             animator.Play("Jump");
-            Vector3 velocityZero = rb.velocity;
+            Vector3 velocity = rb.velocity;
             // Vertical speed is zeroed before the 420 push so jump height does not depend on
             // whether the vessel was falling.
-            rb.velocity = new Vector3(velocityZero.x, 0, velocityZero.z);
+            rb.velocity = new Vector3(velocity.x, 0, velocity.z);
             rb.AddForce(transform.up * 420);
             grounded = false;
             playerSounds.clip = Jump;
