@@ -1,10 +1,10 @@
-// One test a job of the game, each driven through the host's commands as a player types them.
+// One test for each thing the game does, each driven through the host's commands as a player types them.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     [Fact]
     public void LevelListLabelsLocksAndRatesTheLevels()
@@ -85,7 +85,7 @@ public class JobTests
     }
 }
 
-public class LevelJobTests
+public class LevelTests
 {
     static void Stock(int each)
     {
@@ -180,7 +180,7 @@ public class LevelJobTests
     }
 }
 
-public class WinJobTests
+public class WinTests
 {
     [Fact]
     public void BeatingALevelSavesProgressAndTheWinScreenCountsTheSavedVessels()
